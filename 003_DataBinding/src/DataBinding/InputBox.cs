@@ -14,6 +14,17 @@ namespace DataBinding
         private DataBinding.FormControlValidators.IFormControlValidator validator;
         private IDataField<T> field;
 
+        public InputBox(IDataField<T> field, string invalidValueMessage, string caption, string prompt)
+        {
+            InitializeComponent();
+            this.Text = caption;
+            lblPrompt.Text = prompt;
+            this.field = field;
+            validator = new TextBoxValidatorBase<T>(txtValue, field, invalidValueMessage);
+            field.Changed += new DataFieldChangedEventHandler<T>(Field_ValueChanged);
+            this.FormClosing += new FormClosingEventHandler(InputBox_FormClosing);
+        }
+
         /// <summary>
         /// Blocks until the modal dialog closes and returns how it was closed.
         /// </summary>

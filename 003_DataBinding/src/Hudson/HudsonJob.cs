@@ -315,19 +315,19 @@ namespace Hudson
 
             if (title.Contains(Properties.Settings.Default.DefaultUnstableToken))
             {
-                result.Code = Status.StatusCode.Unstable;
+                result.Code = Status.StatusCode.Yellow;
                 result.Text = title;
             }
             else if (title.Contains(Properties.Settings.Default.DefaultSuccessToken) 
                 || title.Contains(Properties.Settings.Default.DefaultNormalToken))
             {
-                result.Code = Status.StatusCode.Success;
+                result.Code = Status.StatusCode.Green;
                 result.Text = title;
             }
             else if (title.Contains(Properties.Settings.Default.DefaultFailToken) 
                 || title.Contains(Properties.Settings.Default.DefaultBrokenToken))
             {
-                result.Code = Status.StatusCode.Fail;
+                result.Code = Status.StatusCode.Red;
                 result.Text = title;
             }
             else if ((feedStatus & FeedStatus.FoundFilteredFeedItems) == FeedStatus.FoundFilteredFeedItems)

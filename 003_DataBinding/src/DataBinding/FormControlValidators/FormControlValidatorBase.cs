@@ -24,6 +24,16 @@ namespace DataBinding.FormControlValidators
         protected IDataField<T> dataField;
         #endregion
 
+        #region Constructors
+        public FormControlValidatorBase(IDataField<T> dataField, string invalidValueMessage)
+        {
+            this.dataField = dataField;
+            this.invalidValueMessage = invalidValueMessage;
+            // Dispose removes this same handler.
+            this.dataField.Changed += new DataFieldChangedEventHandler<T>(DataField_ValueChanged);
+        }
+        #endregion
+
         #region IFormControlValidator mothods
 
         public abstract bool Validate();
