@@ -7,8 +7,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
-using BSM.DataBinding;
-using BSM.DataBinding.Validators;
+using DataBinding;
+using DataBinding.Validators;
 using BSM.core;
 
 namespace BSM

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DataBinding;
-using DataBinding.DataSources;
 using DataBinding.Matchers;
 using DataBinding.Validators;
 using DataBinding.FormControlValidators;

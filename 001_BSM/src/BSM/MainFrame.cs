@@ -128,9 +128,9 @@ namespace BSM
 		private void LoadStateIcons()
 		{
 			ilsStateIcons.Images.Add(Status.StatusCode.Unknown.ToString(), Resources.state_unknown);
-			ilsStateIcons.Images.Add(Status.StatusCode.OK.ToString(), Resources.state_green);
-			ilsStateIcons.Images.Add(Status.StatusCode.Warning.ToString(), Resources.state_yellow);
-			ilsStateIcons.Images.Add(Status.StatusCode.Error.ToString(), Resources.state_red);
+			ilsStateIcons.Images.Add(Status.StatusCode.Green.ToString(), Resources.state_green);
+			ilsStateIcons.Images.Add(Status.StatusCode.Yellow.ToString(), Resources.state_yellow);
+			ilsStateIcons.Images.Add(Status.StatusCode.Red.ToString(), Resources.state_red);
 		}
 		private void LoadTrayIcons()
 		{
@@ -521,7 +521,7 @@ namespace BSM
 				item.SubItems[2].Text = statusText;
 			}
 			// The state image index is the integer value of the status code. It relies on
-			// LoadStateIcons adding Unknown, OK, Warning and Error in the same order as those enum
+			// LoadStateIcons adding Unknown, Green, Yellow and Red in the same order as those enum
 			// values.
 			item.StateImageIndex = (int)status.Code;
 			if (bsmApp.DisplayJobInTray(jobTitle))

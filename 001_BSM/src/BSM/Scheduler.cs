@@ -263,11 +263,11 @@ namespace BSM
                 catch (RunFailedException e)
                 {
                     // A failed run is stored as an error status carrying the exception's message.
-                    SetJobStatus(job, new Status(Status.StatusCode.REPORT_ERROR, e.Message));
+                    SetJobStatus(job, new Status(Status.StatusCode.Red, e.Message));
                 }
                 catch (Exception)
                 {
-                    SetJobStatus(job, new Status(Status.StatusCode.REPORT_ERROR, Properties.Resources.NullStatusText));
+                    SetJobStatus(job, new Status(Status.StatusCode.Red, Properties.Resources.NullStatusText));
                 }
                 finally
                 {
