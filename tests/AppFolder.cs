@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using Hudson;
 using Xunit;
 
 // BsmApp resolves plugins/ and settings/ against the working directory, which the tests change.
@@ -17,6 +18,11 @@ namespace BSM.Tests
         private readonly string previous = Environment.CurrentDirectory;
         public readonly string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bsm-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>
+        /// The scheduler state that SaveJob writes into the application settings.
+        /// </summary>
+        public bool Running = true;
+
         public AppFolder()
         {
             string output = AppDomain.CurrentDomain.BaseDirectory;
@@ -29,6 +35,26 @@ namespace BSM.Tests
         public string SettingsFile(string name)
         {
             return System.IO.Path.Combine(Path, "settings", name);
+        }
+
+        /// <summary>
+        /// Saves a Hudson job's settings file and lists the job in the application settings file,
+        /// as the program does on exit.
+        /// </summary>
+        public void SaveJob(string title, string urlFeed, int runInterval, bool enabled, bool displayInTray)
+        {
+            HudsonSettings settings = new HudsonSettings();
+            settings.UrlFeed = urlFeed;
+            HudsonJob job = new HudsonJob(settings);
+            job.Title = title;
+            job.RunIntervalInSeconds = runInterval;
+            job.Enabled = enabled;
+            job.SaveSettings(SettingsFile("Hudson." + title + ".xml"));
+            string file = SettingsFile("BsmApplicationSettings.xml");
+            BsmApplicationSettings application = File.Exists(file) ? BsmApplicationSettings.LoadFromFile(file) : new BsmApplicationSettings();
+            application.AddJobListing(new JobListing(job, displayInTray));
+            application.Running = Running;
+            BsmApplicationSettings.SaveToFile(file, application);
         }
 
         /// <summary>

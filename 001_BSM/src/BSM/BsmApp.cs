@@ -332,7 +332,7 @@ namespace BSM
                 DataField<string> Title = new DataField<string>(new JobTitleValidator(JobTitles), null, newTitle);
                 if (!Title.IsValid())
                 {
-                    DisplayMessage(new BsmMessage(currentTitle, string.Format(Properties.Resources.SetNewJobTitleFailedCaptionFormat, currentTitle), Properties.Resources.InvalidInputJobTitle, BsmMessageTypes.General));
+                    DisplayMessage(new BsmMessage(currentTitle, string.Format(Properties.Resources.SetNewJobTitleFailedCaptionFormat, currentTitle, newTitle), Properties.Resources.InvalidInputJobTitle, BsmMessageTypes.General));
                     return false;
                 }
 
@@ -540,7 +540,7 @@ namespace BSM
             }
             catch (System.Exception exception)
             {
-                this.DisplayMessage(new BsmException(string.Format(Properties.Resources.RunExceptionFormat, exception.Message), exception));
+                this.DisplayMessage(new BsmException(string.Format(Properties.Resources.RunExceptionFormat, "", Path.GetDirectoryName(Path.GetFullPath(Properties.Settings.Default.BsmApplicationDebugLogFilePath)), exception.Message), exception));
                 e.Cancel = true;
                 e.Result = false;  //false indicates abnormal termination
             }

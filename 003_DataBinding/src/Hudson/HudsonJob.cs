@@ -213,7 +213,7 @@ namespace Hudson
             }
             catch (Exception e)
             {
-                throw new RunFailedException(Properties.Resources.RunFailedUnknownMessage, e);
+                throw new RunFailedException(String.Format(Properties.Resources.RunFailedUnknownMessage, e.Message), e);
             }
         }
 
@@ -230,7 +230,7 @@ namespace Hudson
             }
             else if (ex.Message.Contains("404"))
             {
-                return new RunFailedException(Properties.Resources.RunFailedNotFoundMessage, ex);
+                return new RunFailedException(String.Format(Properties.Resources.RunFailedNotFoundMessage, settings.UrlFeed), ex);
             }
             else
             {
