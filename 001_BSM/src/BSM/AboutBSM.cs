@@ -44,9 +44,8 @@ namespace BSM {
             // 
             // lblAbout
             // 
-            lblAbout.AutoSize = true;
             lblAbout.Location = new Point(12, 56);
-            lblAbout.MaximumSize = new Size(460, 0);
+            lblAbout.Size = new Size(460, 236);
             lblAbout.Name = "lblAbout";
             // 
             // btnOK
