@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Threading;
 using Hudson;
 using Xunit;
 
@@ -16,7 +18,13 @@ namespace BSM.Tests
     sealed class AppFolder : IDisposable
     {
         private readonly string previous = Environment.CurrentDirectory;
+        private readonly List<BsmApp> apps = new List<BsmApp>();
         public readonly string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bsm-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>
+        /// Every message BsmApp reported through its worker, in order.
+        /// </summary>
+        public readonly List<BsmMessage> Messages = new List<BsmMessage>();
 
         /// <summary>
         /// The scheduler state that SaveJob writes into the application settings.
@@ -58,18 +66,62 @@ namespace BSM.Tests
         }
 
         /// <summary>
-        /// BsmApp as MainFrame creates it: with a BackgroundWorker that reports progress.
+        /// BsmApp started as MainFrame starts it: with a BackgroundWorker that reports progress and
+        /// runs BsmApp.Run, then the saved settings loaded.
         /// </summary>
-        public BsmApp CreateApp()
+        public BsmApp StartApp()
         {
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
-            return new BsmApp(worker);
+            BsmApp app = new BsmApp(worker);
+            worker.DoWork += new DoWorkEventHandler(app.Run);
+            worker.ProgressChanged += delegate(object sender, ProgressChangedEventArgs e)
+            {
+                lock (Messages)
+                {
+                    Messages.Add((BsmMessage)e.UserState);
+                }
+            };
+            worker.RunWorkerAsync();
+            app.LoadApplicationSettings();
+            apps.Add(app);
+            return app;
+        }
+
+        /// <summary>
+        /// Waits up to ten seconds for the condition.
+        /// </summary>
+        public static bool WaitUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        public BsmMessage WaitForMessage(BsmMessageTypes type, string title)
+        {
+            BsmMessage found = null;
+            WaitUntil(delegate
+            {
+                lock (Messages)
+                {
+                    found = Messages.Find(m => m.MessageType == type && (title == null || m.Title == title));
+                }
+                return found != null;
+            });
+            Assert.True(found != null, "no " + type + " message for " + title);
+            return found;
         }
 
         public void Dispose()
         {
+            foreach (BsmApp app in apps)
+            {
+                app.Close();
+            }
             Environment.CurrentDirectory = previous;
             try { Directory.Delete(Path, true); } catch (IOException) { }
         }

@@ -18,6 +18,15 @@ namespace BSM.Tests
         public volatile string Body = "";
         public string UserName;
         public string Password;
+        private int requests;
+
+        /// <summary>
+        /// How many requests have been answered so far.
+        /// </summary>
+        public int Requests
+        {
+            get { return requests; }
+        }
 
         public FeedServer()
         {
@@ -40,6 +49,7 @@ namespace BSM.Tests
                 while (true)
                 {
                     HttpListenerContext context = listener.GetContext();
+                    Interlocked.Increment(ref requests);
                     string expected = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(UserName + ":" + Password));
                     if (UserName != null && context.Request.Headers["Authorization"] != expected)
                     {
