@@ -1148,6 +1148,9 @@ namespace BSM
             catch { }
             finally
             {
+                // Mono's NotifyIcon does not join the components container, so it is disposed
+                // here, on the UI thread; its finalizer would otherwise hang the runtime's exit.
+                tray.Dispose();
                 Application.Exit();
             }
         }
