@@ -803,6 +803,9 @@ namespace BSM
         }
         private void lvwJobs_MouseDown(object sender, MouseEventArgs e)
         {
+            // Mono's ListView begins a label edit on any button's click on a selected tile;
+            // as on .NET, only the left button may rename.
+            lvwJobs.LabelEdit = (e.Button == MouseButtons.Left);
             // A drag can only start from a single left click. A double click resets the flag so
             // that it does not begin a drag.
             if (e.Button == MouseButtons.Left && e.Clicks == 1)
