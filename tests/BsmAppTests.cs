@@ -1,4 +1,6 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using BSM.core;
 using Xunit;
@@ -159,6 +161,27 @@ namespace BSM.Tests
                 Assert.Equal(new[] { "Beta", "Nightly" }, app.JobTitles);
                 Assert.True(File.Exists(folder.SettingsFile("Hudson.Nightly.xml")));
             }
+        }
+
+        [Fact]
+        public void RenameWhileTheJobRunsLetsCloseFinish()
+        {
+            // A feed that accepts the connection and never answers keeps the job running until
+            // its 500 ms timeout.
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            AppFolder folder = new AppFolder();
+            folder.SaveJob("Nightly", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/rssAll", 300, true, false);
+            BsmApp app = folder.StartApp();
+            Assert.True(AppFolder.WaitUntil(() => silent.Pending()));
+
+            Assert.True(app.SetNewJobTitle("Nightly", "Beta"));
+            Thread close = new Thread(app.Close);
+            close.IsBackground = true;
+            close.Start();
+            Assert.True(close.Join(5000), "Close still waits for the run started before the rename");
+            silent.Stop();
+            folder.Dispose();
         }
 
         [Fact]

@@ -220,6 +220,9 @@ namespace BSM
 
         private void RunJob(IJob job)
         {
+            // A rename changes job.Title while the job runs, so the running flag is set and
+            // cleared under the title read here.
+            string title = job.Title;
             try
             {
                 Status status = null;
@@ -233,7 +236,7 @@ namespace BSM
                         {
                             return;
                         }
-                        RegisterJobAsRunning(job, Thread.CurrentThread);
+                        RegisterJobAsRunning(title, Thread.CurrentThread);
                     }
                     // The job runs outside the lock so removal and other jobs are not blocked for
                     // its duration.
@@ -274,7 +277,7 @@ namespace BSM
                     // Always clears the running flag, even on the early returns, so the job can
                     // run again; a job that returned because it was already running also clears
                     // the other run's flag here.
-                    UnregisterJobAsRunning(job);
+                    UnregisterJobAsRunning(title);
                     // JobFinished fires on every path, including skipped or removed jobs.
                     OnJobFinished(new JobFinishedEventArgs(job.Title));
                 }
@@ -297,23 +300,23 @@ namespace BSM
             return (oldStatus == null || newStatus == null || oldStatus.Changed(newStatus));
         }
 
-        private void RegisterJobAsRunning(IJob job, Thread thread)
+        private void RegisterJobAsRunning(string title, Thread thread)
         {
             lock (this.workerThreads)
             {
                 // Add throws on a duplicate title, which the JobIsRunning check under the job lock
                 // is meant to prevent.
-                this.workerThreads.Add(job.Title, true);
+                this.workerThreads.Add(title, true);
             }
         }
 
-        private void UnregisterJobAsRunning(IJob job)
+        private void UnregisterJobAsRunning(string title)
         {
             lock (this.workerThreads)
             {
-                if (this.workerThreads.ContainsKey(job.Title))
+                if (this.workerThreads.ContainsKey(title))
                 {
-                    this.workerThreads.Remove(job.Title);
+                    this.workerThreads.Remove(title);
                 }
             }
         }
