@@ -134,7 +134,14 @@ namespace BSM.Tests
                 Assert.True(File.Exists(folder.SettingsFile("Hudson.Release.xml")));
 
                 app.RemoveJob("Nightly");
-                Assert.Contains(Properties.Resources.JobNotFoundErrorMessage, folder.WaitForMessage(BsmMessageTypes.Exception, "Nightly").Text);
+                // The scheduler's own report of the missing job comes too, in either order.
+                Assert.True(AppFolder.WaitUntil(delegate
+                {
+                    lock (folder.Messages)
+                    {
+                        return folder.Messages.Exists(m => m.MessageType == BsmMessageTypes.Exception && m.Title == "Nightly" && m.Text.Contains(Properties.Resources.JobNotFoundErrorMessage));
+                    }
+                }));
             }
         }
 
