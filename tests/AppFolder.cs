@@ -49,10 +49,11 @@ namespace BSM.Tests
         /// Saves a Hudson job's settings file and lists the job in the application settings file,
         /// as the program does on exit.
         /// </summary>
-        public void SaveJob(string title, string urlFeed, int runInterval, bool enabled, bool displayInTray)
+        public void SaveJob(string title, string urlFeed, int runInterval, bool enabled, bool displayInTray, int timeout = 500)
         {
             HudsonSettings settings = new HudsonSettings();
             settings.UrlFeed = urlFeed;
+            settings.Timeout = timeout;
             HudsonJob job = new HudsonJob(settings);
             job.Title = title;
             job.RunIntervalInSeconds = runInterval;

@@ -31,6 +31,10 @@ namespace BSM.Tests
         {
             using (AppFolder folder = new AppFolder())
             {
+                // Listed first: a job whose plugin is no longer in plugins/.
+                BsmApplicationSettings saved = new BsmApplicationSettings();
+                saved.AddJobListing(new JobListing { Title = "Alpha", TypeName = "Jenkins", RunInterval = 300 });
+                BsmApplicationSettings.SaveToFile(folder.SettingsFile("BsmApplicationSettings.xml"), saved);
                 folder.Running = false;
                 folder.SaveJob("Nightly", Unreachable, 120, true, true);
                 folder.SaveJob("Release", Unreachable, 600, false, false);
@@ -38,6 +42,7 @@ namespace BSM.Tests
 
                 Assert.False(app.IsRunning);
                 Assert.Equal(new[] { "Nightly", "Release" }, app.JobTitles);
+                Assert.Contains("Jenkins", folder.WaitForMessage(BsmMessageTypes.Exception, "Alpha").Text);
                 Assert.Equal("Hudson", app.GetJobTypeName("Release"));
                 Assert.Equal(120, app.GetJobRunInterval("Nightly"));
                 Assert.Equal(600, app.GetJobRunInterval("Release"));
@@ -189,6 +194,30 @@ namespace BSM.Tests
             Assert.True(close.Join(5000), "Close still waits for the run started before the rename");
             silent.Stop();
             folder.Dispose();
+        }
+
+        [Fact]
+        public void ATriggerDuringARunIsSkippedAndTheRunStaysTheOnlyOne()
+        {
+            // A feed that accepts the connection and never answers keeps the job running.
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            using (AppFolder folder = new AppFolder())
+            {
+                folder.SaveJob("Nightly", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/rssAll", 300, true, false, 10000);
+                BsmApp app = folder.StartApp();
+                Assert.True(AppFolder.WaitUntil(() => silent.Pending()));
+                using (TcpClient first = silent.AcceptTcpClient())
+                {
+                    app.AskRefresh();
+                    folder.WaitForMessage(BsmMessageTypes.JobFinished, "Nightly");
+                    app.AskRefresh();
+                    Thread.Sleep(1000);
+
+                    Assert.False(silent.Pending(), "a second run started while the first was running");
+                }
+                silent.Stop();
+            }
         }
 
         [Fact]

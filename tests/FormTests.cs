@@ -24,7 +24,7 @@ namespace BSM.Tests
             using (AppFolder folder = new AppFolder())
             {
                 server.Body = FeedServer.Atom("build #1 (unstable)", 10);
-                folder.SaveJob("B", server.Url, 300, true, true);
+                folder.SaveJob("B", server.Url, 300, true, true, 5000);
                 folder.SaveJob("A", "http://127.0.0.1:1/rssAll", 300, true, true);
                 MainFrame frame = new MainFrame();
                 BsmApp app = Field<BsmApp>(frame, "bsmApp");

@@ -224,12 +224,12 @@ namespace BSM
 
         private IJob CreateJob(string type, string title, int runInterval, bool enabled)
         {
-            // A missing key throws KeyNotFoundException from the dictionary indexer before the
-            // null check is reached; the check only catches a key mapped to null.
-            IPlugin plugin = plugins[type];
-            if (plugin == null)
+            // A type that no loaded plugin provides, e.g. one named in saved settings whose plugin
+            // was removed, is reported like any other failure to create the job.
+            IPlugin plugin;
+            if (!plugins.TryGetValue(type, out plugin) || plugin == null)
             {
-                throw new ArgumentException("Invalid plugin type");
+                throw new BsmException("Invalid plugin type: " + type, null);
             }
 
             // Title, interval and enabled state are set while the job is unscheduled, since each
@@ -466,9 +466,9 @@ namespace BSM
                 IJob job = GetJob(title);
                 //since Launch may show a modal form, it needs to be run on its own thread
                 Thread launchThread = new Thread(new ThreadStart(job.Launch));
-                // MTA keeps the launch work off the single-threaded UI apartment; TrySet ignores
+                // Forms and common dialogs need a single-threaded apartment; TrySet ignores
                 // failure instead of throwing.
-                launchThread.TrySetApartmentState(ApartmentState.MTA); //ensures job is called from non-UI thread
+                launchThread.TrySetApartmentState(ApartmentState.STA);
                 // Background, so a job still launching does not keep the process alive at exit.
                 launchThread.IsBackground = true;
                 launchThread.Name = "Launch "+title+" Application";
@@ -681,11 +681,20 @@ namespace BSM
                 }
                 foreach (JobListing listing in settings.JobList)
                 {
-                    // Each job gets its own settings file loaded before it is scheduled, since
-                    // LoadJobSettings refuses scheduled jobs.
-                    IJob job = CreateJob(listing.TypeName, listing.Title, listing.RunInterval, listing.Enabled);
-                    LoadJobSettings(job);
-                    AddJob(job, listing.DisplayInTray);
+                    try
+                    {
+                        // Each job gets its own settings file loaded before it is scheduled, since
+                        // LoadJobSettings refuses scheduled jobs.
+                        IJob job = CreateJob(listing.TypeName, listing.Title, listing.RunInterval, listing.Enabled);
+                        LoadJobSettings(job);
+                        AddJob(job, listing.DisplayInTray);
+                    }
+                    catch (BsmException exception)
+                    {
+                        // A job that cannot be created is reported, and the remaining jobs still
+                        // load.
+                        DisplayMessage(new BsmMessage(listing.Title, listing.Title, exception.Message, BsmMessageTypes.Exception));
+                    }
                 }
             }
             catch (BsmException exception)

@@ -138,8 +138,10 @@ namespace BSM
             FormStartPosition formStartPosition = (owner == null)
                                                       ? FormStartPosition.CenterScreen
                                                       : FormStartPosition.CenterParent;
-            ConfigureBsmFrame frame = new ConfigureBsmFrame(this, formStartPosition);
-            return (frame.ShowDialog(owner) == DialogResult.OK);
+            using (ConfigureBsmFrame frame = new ConfigureBsmFrame(this, formStartPosition))
+            {
+                return (frame.ShowDialog(owner) == DialogResult.OK);
+            }
         }
 
         #endregion

@@ -79,12 +79,17 @@ namespace BSM
             if (IsClosed)
                 throw new JobDoesNotExistException(title);
 
-            // The flag is cleared before the semaphore is released. Otherwise the next Claim could
-            // set it to true and then have it overwritten with false here.
-            isRunning = false;
-            // Releasing without a matching Claim goes over the maximum of one and throws
-            // SemaphoreFullException.
-            runLock.Release();
+            // Close takes the same lock, so a waiter that sees the flag cleared cannot close the
+            // semaphore before it is released here.
+            lock (this)
+            {
+                // The flag is cleared before the semaphore is released. Otherwise the next Claim
+                // could set it to true and then have it overwritten with false here.
+                isRunning = false;
+                // Releasing without a matching Claim goes over the maximum of one and throws
+                // SemaphoreFullException.
+                runLock.Release();
+            }
         }
         public void WaitForJobToFinish()
         {

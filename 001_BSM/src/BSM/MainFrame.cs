@@ -455,7 +455,7 @@ namespace BSM
 			{
 				lvwJobs.Sort();
 			}
-			this.lvwJobs.PerformLayout();
+			this.lvwJobs.ResumeLayout();
 		}
 		private string[] GetSelectedItemsText()
 		{

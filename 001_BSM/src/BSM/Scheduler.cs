@@ -181,7 +181,12 @@ namespace BSM
         {
             Thread workerThread = new Thread(new ParameterizedThreadStart(this.RunJob));
             workerThread.Start(job);
-            Thread.Sleep(0); // Relinquish control to allow run job to start
+            // Waits until the worker has registered the job as running, or has ended, so that
+            // WaitForAllStartedJobsToFinish sees the job started here.
+            while (workerThread.IsAlive && !JobIsRunning(job))
+            {
+                Thread.Sleep(0); // Relinquish control to allow run job to start
+            }
         }
 
         private void UpdateTimers()
@@ -223,6 +228,7 @@ namespace BSM
             // A rename changes job.Title while the job runs, so the running flag is set and
             // cleared under the title read here.
             string title = job.Title;
+            bool registered = false;
             try
             {
                 Status status = null;
@@ -237,6 +243,7 @@ namespace BSM
                             return;
                         }
                         RegisterJobAsRunning(title, Thread.CurrentThread);
+                        registered = true;
                     }
                     // The job runs outside the lock so removal and other jobs are not blocked for
                     // its duration.
@@ -274,10 +281,12 @@ namespace BSM
                 }
                 finally
                 {
-                    // Always clears the running flag, even on the early returns, so the job can
-                    // run again; a job that returned because it was already running also clears
-                    // the other run's flag here.
-                    UnregisterJobAsRunning(title);
+                    // Clears the running flag this run set, so the job can run again; a run that
+                    // returned early set none and leaves the flag of a run still in progress.
+                    if (registered)
+                    {
+                        UnregisterJobAsRunning(title);
+                    }
                     // JobFinished fires on every path, including skipped or removed jobs.
                     OnJobFinished(new JobFinishedEventArgs(job.Title));
                 }
