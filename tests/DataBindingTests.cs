@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using DataBinding;
 using DataBinding.FormControlValidators;
@@ -119,6 +120,19 @@ namespace BSM.Tests
             Assert.False(date.IsMatch(new DataField<DateTime>(day.AddSeconds(1))));
 
             Assert.True(new DataField<string>("Hudson").IsMatch(new DataField<string>("anything")));
+        }
+
+        [Fact]
+        public void FieldsWithEqualValuesAreEqualKeysAndANullValueEqualsNoSetOne()
+        {
+            HashSet<DataField<string>> fields = new HashSet<DataField<string>>();
+            fields.Add(new DataField<string>("Nightly"));
+            Assert.False(fields.Add(new DataField<string>("Nightly")));
+            Assert.Contains(new DataField<string>("Nightly"), fields);
+
+            Assert.False(new DataField<string>().Equals(new DataField<string>("Nightly")));
+            Assert.True(new DataField<string>().Equals(new DataField<string>()));
+            Assert.True(fields.Add(new DataField<string>()));
         }
 
         [Fact]

@@ -30,8 +30,10 @@ namespace DataBinding
         /// </summary>
         public static DialogResult Show(IDataField<T> field, string invalidValueMessage, string caption, string prompt)
         {
-            InputBox<T>.form = new InputBox<T>(field, invalidValueMessage, caption, prompt);
-            return InputBox<T>.form.ShowDialog();
+            using (InputBox<T>.form = new InputBox<T>(field, invalidValueMessage, caption, prompt))
+            {
+                return InputBox<T>.form.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -78,6 +80,12 @@ namespace DataBinding
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // The field outlives the dialog, so its handlers are removed with the dialog.
+                field.Changed -= new DataFieldChangedEventHandler<T>(Field_ValueChanged);
+                validator.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -157,15 +157,14 @@ namespace DataBinding
             if (otherField == null)
                 return false;
 
-            // Throws if this field's value is null.
-            return value.Equals(otherField.value);
+            // Two null values are equal; a null value never equals a set one.
+            return object.Equals(value, otherField.value);
         }
 
         public override int GetHashCode()
         {
-            // Mixes in the reference hash, so two fields with equal values usually get different
-            // hash codes.
-            return base.GetHashCode() ^ value.GetHashCode();
+            // Follows Equals: fields with equal values get equal hash codes.
+            return (value == null) ? 0 : value.GetHashCode();
         }
 
         #endregion

@@ -141,7 +141,11 @@ namespace DataBinding.FormControlValidators
             if (valid)
                 UpdateAndValidateValue(output);
             else
+            {
                 ReverseUpdateAndValidateValue();
+                // The reverse update validates the restored value; the failed parse still counts.
+                valid = false;
+            }
         }
 
         /// <summary>
