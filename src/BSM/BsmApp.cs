@@ -248,7 +248,7 @@ namespace BSM
                 // Settings are deleted first because DeleteJobSettings looks the job up through
                 // the scheduler, which no longer knows it after removal.
                 this.DeleteJobSettings(title);
-                this.RemoveJobWitoutDeletingSettings(title);
+                this.RemoveJobWithoutDeletingSettings(title);
             }
             catch (BsmException exception)
             {
@@ -256,7 +256,7 @@ namespace BSM
             }
         }
 
-        private void RemoveJobWitoutDeletingSettings(string title)
+        private void RemoveJobWithoutDeletingSettings(string title)
         {
             scheduler.RemoveJob(title);
             jobsInTray.Remove(title);
@@ -329,8 +329,8 @@ namespace BSM
             {
                 // The validator is given the current titles, so renaming to a title already in use
                 // is rejected here before any job is touched.
-                DataField<string> Title = new DataField<string>(new JobTitleValidator(JobTitles), null, newTitle);
-                if (!Title.IsValid())
+                DataField<string> title = new DataField<string>(new JobTitleValidator(JobTitles), null, newTitle);
+                if (!title.IsValid())
                 {
                     DisplayMessage(new BsmMessage(currentTitle, string.Format(Properties.Resources.SetNewJobTitleFailedCaptionFormat, currentTitle, newTitle), Properties.Resources.InvalidInputJobTitle, BsmMessageTypes.General));
                     return false;
@@ -429,7 +429,7 @@ namespace BSM
                 bool displayJobInTray = this.DisplayJobInTray(title);
                 // Settings are kept so the configure dialog starts from the saved values; tray
                 // state was read beforehand so it can be restored.
-                this.RemoveJobWitoutDeletingSettings(title);
+                this.RemoveJobWithoutDeletingSettings(title);
                 // The job is re-added whatever the dialog returns, so cancelling leaves it
                 // scheduled with its old settings.
                 this.ConfigureJob(job, owner);
@@ -506,9 +506,9 @@ namespace BSM
                 // Sorts the stored list in place, so the tray order changes for every later reader
                 // too.
                 jobsInTray.Sort();
-                string[] JobsInTray = new string[jobsInTray.Count];
-                jobsInTray.CopyTo(JobsInTray);
-                return JobsInTray;
+                string[] titles = new string[jobsInTray.Count];
+                jobsInTray.CopyTo(titles);
+                return titles;
             }
         }
 
@@ -551,7 +551,7 @@ namespace BSM
             // Refresh is checked before start and stop, so a refresh requested together with a
             // stop still runs once.
             this.CheckAndDoRefresh();
-            this.ScheckAndDoStartScheduler();
+            this.CheckAndDoStartScheduler();
             this.CheckAndDoStopScheduler();
         }
 
@@ -570,7 +570,7 @@ namespace BSM
             }
         }
 
-        private void ScheckAndDoStartScheduler()
+        private void CheckAndDoStartScheduler()
         {
             lock (startLock)
             {

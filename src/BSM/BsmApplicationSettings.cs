@@ -23,7 +23,7 @@ namespace BSM
         private bool running;
         private bool displayMessageOnJobFinished;
         private bool displayMessageOnJobStatusChanged;
-        private bool displayMessageOnErrror;
+        private bool displayMessageOnError;
         private ActionOnClick mainFormActionOnClick;
         private ActionOnClick trayActionOnClick;
 
@@ -39,7 +39,7 @@ namespace BSM
         {
             jobListings = new List<JobListing>();
             running = false;
-            displayMessageOnErrror = true;
+            displayMessageOnError = true;
             displayMessageOnJobFinished = true;
             displayMessageOnJobStatusChanged = true;
             mainFormActionOnClick = ActionOnClick.Launch;
@@ -67,8 +67,8 @@ namespace BSM
         [XmlElement("DisplayMessageOnError")]
         public bool DisplayMessageOnError
         {
-            get { return displayMessageOnErrror; }
-            set { displayMessageOnErrror = value; }
+            get { return displayMessageOnError; }
+            set { displayMessageOnError = value; }
         }
 
         [XmlElement("Running")]

@@ -38,7 +38,7 @@ namespace BSM
                         // Without Instance or Static in the flags this array is empty, so no
                         // attribute properties are written.
                         PropertyInfo[] pis = t.GetType().GetProperties(BindingFlags.Public | BindingFlags.NonPublic);
-                        WriteProprties(pis);
+                        WriteProperties(pis);
                     }
                 }
                 WriteParagraph("");
@@ -58,7 +58,7 @@ namespace BSM
                 // GetValue(null, null) later needs static properties; instance ones fall into the
                 // per-property error text.
                 PropertyInfo[] pis = type.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.GetProperty);
-                WriteProprties(pis);
+                WriteProperties(pis);
                 WriteParagraph("");
             }catch(Exception)
             {
@@ -67,7 +67,7 @@ namespace BSM
             }
         }
 
-        private void WriteProprties(PropertyInfo[] pi)
+        private void WriteProperties(PropertyInfo[] pi)
         {
             foreach (PropertyInfo prop in pi)
             {

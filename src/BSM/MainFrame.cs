@@ -44,7 +44,7 @@ namespace BSM
 		public MainFrame()
 		{
 			InitializeComponent();
-			FieldInitilaizations();
+			FieldInitializations();
 			// bsmApp must exist before this call because it supplies the plugins. SetEventHandlers
 			// also subscribes bsmApp.Run to DoWork, so the GUI must be set up before
 			// RunWorkerAsync.
@@ -58,7 +58,7 @@ namespace BSM
 		/// <summary>
 		/// Inits all fields
 		/// </summary>
-		private void FieldInitilaizations()
+		private void FieldInitializations()
 		{
 			mouseDown = false;
 			labelEdited = string.Empty;
@@ -96,7 +96,7 @@ namespace BSM
 			this.tray.DoubleClick += new EventHandler(tray_DoubleClick);
 
             this.threadSyncher.DoWork += new System.ComponentModel.DoWorkEventHandler(bsmApp.Run);
-            this.threadSyncher.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.threadSyncher_EventRaized);
+            this.threadSyncher.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.threadSyncher_ProgressChanged);
 
 		}
 		/// <summary>
@@ -567,7 +567,7 @@ namespace BSM
 			}
 		}
 		#endregion
-		#region UpdateToolTip
+		#region UpdateTray
 		private void UpdateTray()
 		{
 			// While the tray menu is open, its job items are updated in place by index instead of
@@ -1196,7 +1196,7 @@ namespace BSM
             }
 		}
 
-        private void threadSyncher_EventRaized(object sender, ProgressChangedEventArgs e)
+        private void threadSyncher_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             BsmMessage message = e.UserState as BsmMessage;
 

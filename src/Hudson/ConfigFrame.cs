@@ -197,7 +197,7 @@ namespace Hudson
             return this.cmbAuthenticationMethod.SelectedIndex != 0;
         }
 
-        private void cmbAuthenticationSchema_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbAuthenticationMethod_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.UpdateForm();
         }
@@ -376,7 +376,7 @@ namespace Hudson
             this.cmbAuthenticationMethod.Name = "cmbAuthenticationMethod";
             this.cmbAuthenticationMethod.Size = new Size(126, 21);
             this.cmbAuthenticationMethod.TabIndex = 7;
-            this.cmbAuthenticationMethod.SelectedIndexChanged += new EventHandler(this.cmbAuthenticationSchema_SelectedIndexChanged);
+            this.cmbAuthenticationMethod.SelectedIndexChanged += new EventHandler(this.cmbAuthenticationMethod_SelectedIndexChanged);
             // 
             // txtUserName
             // 
