@@ -24,7 +24,7 @@ namespace BSM
         /// Upper bound for jobsInTray; TraySpotsAvailable compares against it, so with 4 pinned
         /// jobs no further spot is offered.
         /// </summary>
-        const int maxNrOfJobsInTray = 4;
+        internal const int maxNrOfJobsInTray = 4;
 
         //fields
         IDictionary<string, IPlugin> plugins;

@@ -617,7 +617,7 @@ namespace BSM
 				// two jobs that are both Unknown give "UU", which becomes "UUUU". A single job
 				// keeps a one-letter key. Any key not in trayIconList falls back to the "App" icon
 				// in SetTrayIcon.
-				iconKey = iconKey.PadRight(4, 'U');
+				iconKey = iconKey.PadRight(BsmApp.maxNrOfJobsInTray, 'U');
 			}
 			SetTrayIcon(iconKey);
 		}
@@ -661,13 +661,11 @@ namespace BSM
 			{
 				// Disabled jobs are shown in italics and enabled ones in regular style, so a job
 				// that is re-enabled loses the italics.
-				Font font = new Font(item.Font, FontStyle.Italic);
-				item.Font = font;
+				item.Font = new Font(item.Font, FontStyle.Italic);
 			}
 			else
 			{
-				Font font = new Font(item.Font, FontStyle.Regular);
-				item.Font = font;
+				item.Font = new Font(item.Font, FontStyle.Regular);
 			}
 			// Each tray job adds the first letter of its StatusCode name to the icon key, in menu
 			// order. The combined key picks the tray icon, so the order of JobsInTray decides
@@ -898,8 +896,7 @@ namespace BSM
             string objects = e.Data.GetData(DataFormats.Text).ToString();
             // The split is on both '\r' and '\n', and empty entries are removed, so the blank
             // piece between "\r\n" is dropped.
-            string[] titles = objects.Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            return titles;
+            return objects.Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
         }
         private bool GetTargetAreaDisplayInTray(DragEventArgs e)
         {

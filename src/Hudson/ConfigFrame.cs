@@ -194,7 +194,7 @@ namespace Hudson
         /// </summary>
         private bool CredentialsRequired()
         {
-            return this.cmbAuthenticationMethod.SelectedIndex != 0;
+            return this.cmbAuthenticationMethod.SelectedIndex != (int)HudsonSettings.AuthenticationMethods.None;
         }
 
         private void cmbAuthenticationMethod_SelectedIndexChanged(object sender, EventArgs e)
@@ -214,13 +214,13 @@ namespace Hudson
                 if (this.DialogResult == DialogResult.OK)
                 {
                     //Update settings based upon user input
-                    this.settings.UrlFeed = (string)this.urlFeed;
-                    this.settings.Launch = (string)this.urlLaunch;
-                    this.settings.Timeout = (int)this.timeout;
-                    this.settings.AuthenticationMethod = (HudsonSettings.AuthenticationMethods)this.authenticationMethod;
-                    this.settings.UserName = (string)this.userName;
-                    this.settings.Password = (string)this.password;
-                    this.settings.FilterPattern = (string)this.filterPattern;
+                    this.settings.UrlFeed = this.urlFeed;
+                    this.settings.Launch = this.urlLaunch;
+                    this.settings.Timeout = this.timeout;
+                    this.settings.AuthenticationMethod = this.authenticationMethod;
+                    this.settings.UserName = this.userName;
+                    this.settings.Password = this.password;
+                    this.settings.FilterPattern = this.filterPattern;
 
                 }
 

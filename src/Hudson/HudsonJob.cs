@@ -191,11 +191,8 @@ namespace Hudson
                     }
                 }
 
-                //Determine the result of the run
-                Status result = this.GetRunResult(postTitle, feedStatus);
-
-                //Return status of job
-                return result;
+                //Determine and return the status of the job
+                return this.GetRunResult(postTitle, feedStatus);
 
             }
             catch (TimeoutException te)
@@ -208,8 +205,7 @@ namespace Hudson
             {
                 // The mapping to a user message is kept separate so that it can be tested apart
                 // from the request code.
-                RunFailedException rfe = this.WebExceptionHandling(we);
-                throw rfe;
+                throw this.WebExceptionHandling(we);
             }
             catch (Exception e)
             {
@@ -302,7 +298,7 @@ namespace Hudson
 
         private bool CredentialsRequired(HudsonSettings settings)
         {
-            return !(settings.AuthenticationMethod == HudsonSettings.AuthenticationMethods.None);
+            return settings.AuthenticationMethod != HudsonSettings.AuthenticationMethods.None;
         }
 
         /// <summary>
