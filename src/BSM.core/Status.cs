@@ -147,8 +147,8 @@ namespace BSM.core
         }
 
         /// <summary>
-        /// This default only survives if a constructor leaves the date unset; both constructors
-        /// shown assign it.
+        /// This default only survives if a constructor leaves the date unset; every constructor
+        /// assigns it.
         /// </summary>
         private DateTime date = DateTime.Now;
 

@@ -93,9 +93,9 @@ namespace BSM
         {
             WriteLine("");
             writer.WriteLine(DebugReporter.headerFormat, text);
-            // Underline length is the text plus the four marker characters of "** {0} **":
-            // "Resources" gives 9 + 9 - 3 = 15 dashes, matching the 13-character header only
-            // approximately.
+            // The underline is as long as the header line: the text plus the format less its
+            // three "{0}" characters, so "Resources" gives 9 + 9 - 3 = 15 dashes under the
+            // 15-character "** Resources **".
             WriteUnderScore(text.Length + headerFormat.Length - 3);
         }
 
